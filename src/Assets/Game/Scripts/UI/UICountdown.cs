@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 using ELROREL.Core;
+using gbb = ELROREL.Core.gbb;
 using ELROREL.UI;
 using ELROREL.UI.Tween;
 

@@ -3,6 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using ELROREL.Core;
+using gbb = ELROREL.Core.gbb;
 using ELROREL.Core.Helper;
 using ELROREL.UI;
 

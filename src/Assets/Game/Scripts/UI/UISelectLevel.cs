@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using ELROREL.Core;
+using gbb = ELROREL.Core.gbb;
 using ELROREL.Core.Helper;
 using ELROREL.UI;
 

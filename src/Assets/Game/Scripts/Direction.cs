@@ -1,0 +1,10 @@
+namespace Assets.Game.Scripts
+{
+    public enum Direction
+    {
+        Up,
+        Down,
+        Left,
+        Right
+    }
+}

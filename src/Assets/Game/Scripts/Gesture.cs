@@ -1,0 +1,9 @@
+namespace Assets.Game.Scripts
+{
+    public enum Gesture
+    {
+        Click,
+        Shake,
+        Slide
+    }
+}

@@ -1,0 +1,9 @@
+namespace Assets.Game.Scripts.Object
+{
+    public enum DestroyObjectState
+    {
+        Normal,
+        Damaged,
+        Broken
+    }
+}

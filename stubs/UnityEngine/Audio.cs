@@ -1,0 +1,58 @@
+// Stand-in for Unity's audio and vibration (not Unity): the speaker prints a line for each clip it
+// starts, with its volume (times the listener volume) and pitch.
+using System;
+
+namespace UnityEngine
+{
+    public class AudioClip : Object
+    {
+        public float length = 1;
+    }
+
+    public class AudioListener : Behaviour
+    {
+        public static float volume = 1;
+    }
+
+    public class AudioSource : Behaviour
+    {
+        public AudioClip clip;
+        public bool loop;
+        public float volume = 1, pitch = 1;
+
+        public bool isPlaying { get; private set; }
+
+        public void Play()
+        {
+            isPlaying = clip != null;
+            speak(clip, volume);
+        }
+
+        public void Stop()
+        {
+            isPlaying = false;
+        }
+
+        public void PlayOneShot(AudioClip clip, float volumeScale = 1)
+        {
+            var looping = loop;
+            loop = false;
+            speak(clip, volume * volumeScale);
+            loop = looping;
+        }
+
+        private void speak(AudioClip sound, float level)
+        {
+            if (sound != null)
+                Console.WriteLine("sound " + sound.name + " volume " + (level * AudioListener.volume).ToString("0.##") + " pitch " + pitch.ToString("0.##") + (loop ? " loop" : ""));
+        }
+    }
+
+    public static class Handheld
+    {
+        public static void Vibrate()
+        {
+            Console.WriteLine("vibrate");
+        }
+    }
+}
