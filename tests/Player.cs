@@ -38,7 +38,7 @@ public class Player
         using var process = Process.Start(info);
         var output = process.StandardOutput.ReadToEndAsync();
         var errors = process.StandardError.ReadToEndAsync();
-        foreach (var command in commands.SelectMany(c => c as string[] ?? new[] { (string)c }))
+        foreach (var command in flat(commands))
             process.StandardInput.WriteLine(command);
         process.StandardInput.Close();
         process.WaitForExit();
@@ -52,9 +52,14 @@ public class Player
         return new[] { "click but_Play", "click Level" + level + "/but_Play", "wait 2", "click UIGuide", "wait 3.1" };
     }
 
-    public static string[] Times(int count, params string[] commands)
+    public static string[] Times(int count, params object[] commands)
     {
-        return Enumerable.Repeat(commands, count).SelectMany(c => c).ToArray();
+        return Enumerable.Repeat(flat(commands), count).SelectMany(c => c).ToArray();
+    }
+
+    private static string[] flat(object[] commands)
+    {
+        return commands.SelectMany(c => c as string[] ?? new[] { (string)c }).ToArray();
     }
 
     // The last screen printed.

@@ -459,12 +459,12 @@ namespace Assets.Game.Scripts
             }
             else if (slideDirection == Direction.Left)
             {
-                if (_direction.x >= _minSlideDistance)
+                if (_direction.x < 0 && Mathf.Abs(_direction.x) >= _minSlideDistance)
                     _isSlide = true;
             }
             else if (slideDirection == Direction.Right)
             {
-                if (_direction.x < 0 && Mathf.Abs(_direction.x) >= _minSlideDistance)
+                if (_direction.x >= _minSlideDistance)
                     _isSlide = true;
             }
 
