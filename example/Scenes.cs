@@ -123,13 +123,12 @@ public static class Scenes
                 plate.maxForce = new Vector3(1, 5, 1);
                 plate.minTorque = new Vector3(-5, -5, -5);
                 plate.maxTorque = new Vector3(5, 5, 5);
+                plate.point = node("point", obj.transform, new Vector3(0, 1.5f, 0)).transform;
                 break;
         }
         fill(destroyObject);
         destroyObject.objects[1].SetActive(false);
         destroyObject.objects[2].SetActive(false);
-        if (destroyObject is Plate)
-            ((Plate)destroyObject).point.localPosition = new Vector3(0, 1.5f, 0);
 
         var gameManager = node("GameManager").AddComponent<GameManager>();
         fill(gameManager);

@@ -25,7 +25,7 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = clip != null;
-            speak(clip, volume);
+            speak(clip, volume, loop);
         }
 
         public void Stop()
@@ -35,16 +35,13 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1)
         {
-            var looping = loop;
-            loop = false;
-            speak(clip, volume * volumeScale);
-            loop = looping;
+            speak(clip, volume * volumeScale, false);
         }
 
-        private void speak(AudioClip sound, float level)
+        private void speak(AudioClip sound, float level, bool looping)
         {
             if (sound != null)
-                Console.WriteLine("sound " + sound.name + " volume " + (level * AudioListener.volume).ToString("0.##") + " pitch " + pitch.ToString("0.##") + (loop ? " loop" : ""));
+                Console.WriteLine("sound " + sound.name + " volume " + (level * AudioListener.volume).ToString("0.##") + " pitch " + pitch.ToString("0.##") + (looping ? " loop" : ""));
         }
     }
 

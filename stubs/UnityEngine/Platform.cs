@@ -86,15 +86,20 @@ namespace UnityEngine
         private static Dictionary<string, string> _prefs;
         private static string _file;
 
+        private static string file
+        {
+            get { return Path.Combine(folder, "PlayerPrefs.json"); }
+        }
+
+        // Read again when the folder changes.
         private static Dictionary<string, string> prefs
         {
             get
             {
-                var file = Path.Combine(folder, "PlayerPrefs.json");
                 if (_file != file)
                 {
                     _file = file;
-                    _prefs = File.Exists(file) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)) : new Dictionary<string, string>();
+                    _prefs = File.Exists(_file) ? JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(_file)) : new Dictionary<string, string>();
                 }
                 return _prefs;
             }
@@ -112,9 +117,8 @@ namespace UnityEngine
 
         public static void Save()
         {
-            var values = prefs;
             Directory.CreateDirectory(folder);
-            File.WriteAllText(_file, JsonSerializer.Serialize(values));
+            File.WriteAllText(file, JsonSerializer.Serialize(prefs));
         }
     }
 
