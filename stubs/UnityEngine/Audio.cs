@@ -4,10 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-    public class AudioClip : Object
-    {
-        public float length = 1;
-    }
+    public class AudioClip : Object { }
 
     public class AudioListener : Behaviour
     {
@@ -20,18 +17,13 @@ namespace UnityEngine
         public bool loop;
         public float volume = 1, pitch = 1;
 
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = clip != null;
             speak(clip, volume, loop);
         }
 
-        public void Stop()
-        {
-            isPlaying = false;
-        }
+        // Nothing sounds here, so there is nothing to stop.
+        public void Stop() { }
 
         public void PlayOneShot(AudioClip clip, float volumeScale = 1)
         {
