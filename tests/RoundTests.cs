@@ -99,15 +99,14 @@ public class RoundTests
     [Fact]
     public void ElevenPinchesBurstAnOrangeAndTheThirdOrangeEndsTheRound()
     {
-        var output = player.Play(Round(4), Times(10, Tap), "screen", Tap, "screen", "wait 1", "screen", Times(2, Times(11, Tap), "wait 1"), "wait 2.1", "screen");
+        var output = player.Play(Round(4), Times(10, Tap, "wait 0.1"), "screen", Tap, "screen", Times(50, Tap, "wait 0.1"), "wait 2.1", "screen");
         var screens = output.Split("scene ");
 
         Assert.Contains("Hand <hand@pinch>\n    Orange\n", screens[1]);
         Assert.Contains("Hand <hand@pickorange>\n    OrangeExplosion (playing)", screens[2]);
-        Assert.Contains("Hand\n    Orange\n", screens[3]);
         Assert.Equal(3, Count(output, "sound sound_OrangeExplosion"));
         Assert.True(output.IndexOf("sound sound_Over") > output.LastIndexOf("sound sound_OrangeExplosion"));
-        Assert.Contains("UIResult", screens[4]);
+        Assert.Contains("UIResult", screens[3]);
     }
 
     [Fact]

@@ -60,13 +60,19 @@ namespace UnityEngine
             return _states.TryGetValue(name, out var state) && state.playing;
         }
 
-        // Plays from the state's time, stopping the others.
+        // Plays from the state's time, stopping the others and rewinding them to their start.
         public bool Play(string animation)
         {
             if (!_states.ContainsKey(animation))
                 return false;
-            foreach (var state in _states.Values)
-                state.playing = false;
+            foreach (var pair in _states)
+            {
+                if (pair.Key != animation && pair.Value.playing)
+                {
+                    pair.Value.playing = false;
+                    pair.Value.time = 0;
+                }
+            }
             _states[animation].playing = true;
             return true;
         }
