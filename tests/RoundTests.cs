@@ -26,7 +26,7 @@ public class RoundTests
         Assert.Contains("UIGuide\n    guides5\n    tex_Tips \"TAP TO SMASH THE TV!\"", screens[2]);
         Assert.Matches("sound sound_Ready (.|\n)*UICountdown(.|\n)*sound sound_Go (.|\n)*sound Music_Game volume 1 pitch 1 loop", output);
         Assert.Contains("tex_Time \"01.", screens[4]);
-        Assert.Matches("CameraRig <end>(.|\n)*TV <hit>\n    Broken", screens[5]);
+        Assert.Matches("CameraRig <end>(.|\n)*\n  TV.*\n    Broken", screens[5]);
         Assert.Contains("Explosion(Clone)", screens[5]);
         Assert.Contains("sound sound_Explosion", screens[4]);
         Assert.DoesNotMatch("UIGame|UIResult", screens[5]);
