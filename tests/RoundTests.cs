@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -169,9 +170,9 @@ public class RoundTests
         Assert.Equal(shits, Count(result, "shits"));
         Assert.Contains("tex_Gold \"" + gold + "\"", result);
         Assert.Equal(newBest, result.Contains("tex_NewBest \"NEW BEST\""));
-        Assert.Contains("leaderboard\n  board_TV: " + (long)(player.Saved.levels[5].lastScore * 100), output);
+        Assert.Equal(time * 100, long.Parse(Regex.Match(output, "leaderboard\n  board_TV: (.*)").Groups[1].Value), 1.0);
         Assert.Equal((gold, 1), (player.Saved.gold, player.Saved.gameTimes));
-        Assert.Equal(time, player.Saved.levels[5].lastScore, 0.01);
+        Assert.Equal(Math.Min(time, 10), player.Saved.levels[5].lastScore, 0.01);
         Assert.Contains("UISelectLevel", Screen(output));
     }
 

@@ -114,7 +114,7 @@ namespace Assets.Game.Scripts.UI
 
             SocialHelper.Instance.ReportScore((long)(playtime * 100), levelData.Android_LeaderboardId);
 
-            LocalDataHelper.Instance.data.levels[OptionManager.SelectLevelId].lastScore = playtime;
+            LocalDataHelper.Instance.data.levels[OptionManager.SelectLevelId].lastScore = Mathf.Min(playtime, LocalDataHelper.Instance.data.levels[OptionManager.SelectLevelId].lastScore);
 
             LocalDataHelper.Instance.data.gold += gold;
             LocalDataHelper.Instance.data.gameTimes += 1;
