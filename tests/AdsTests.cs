@@ -60,6 +60,6 @@ public class AdsTests : IDisposable
         AdsHelper.Instance.Init(false);
         AdsHelper.Instance.ShowRewardBasedVideoAd(callback);
 
-        Assert.Equal("True Video Complete;False Not Complete Video;True Video load failed;", results);
+        Assert.Equal("True Video Complete;False Not Complete Video;False Video load failed;", results);
     }
 }

@@ -118,6 +118,11 @@ namespace GoogleMobileAds.Api
             open();
             close();
         }
+
+        // Nothing native to release in the stand-in.
+        public void Destroy()
+        {
+        }
     }
 
     public class RewardBasedVideoAd : Ad

@@ -87,6 +87,8 @@ namespace ELROREL.Core.Helper
         private void requestInterstitialAd()
         {
             string adUnitId = "YOUR_INTERSTITIAL_AD_UNIT_ID";
+            if (_interstitialAd != null)
+                _interstitialAd.Destroy();
             _interstitialAd = new InterstitialAd(adUnitId);
             _interstitialAd.OnAdLoaded += handleInterstitialAdLoaded;
             _interstitialAd.OnAdFailedToLoad += handleInterstitialAdFailedToLoad;
@@ -201,10 +203,10 @@ namespace ELROREL.Core.Helper
             }
             else
             {
-                // When no video is loaded, the callback runs at once and is not kept. A new load
-                // is started for a later call.
+                // When no video is loaded, the callback reports failure at once and is not kept.
+                // A new load is started for a later call.
                 if(callback != null)
-                    callback(true, "Video load failed");
+                    callback(false, "Video load failed");
                 Debug.Log("[AdsHelper]:Video load failed");
                 this.requestRewardBasedVideoAd();
             }
