@@ -183,7 +183,7 @@ namespace Assets.Game.Scripts
 
             cameraManager.PlayStartAnimation();
 
-            ELROREL.Core.gbb.GetSoundManager.StopBackground();
+            GetSoundManager.StopBackground();
 
         }
 

@@ -18,7 +18,7 @@ namespace Assets.Game.Scripts.Object
         {
             // Base hit runs first so hp and state change before the plunger poke plays.
             base.Hit();
-            ELROREL.Core.gbb.GetSoundManager.PlayEffect(sound_Shake, 1f, 1f + UnityEngine.Random.Range(-0.2f, 0.2f));
+            GetSoundManager.PlayEffect(sound_Shake, 1f, 1f + UnityEngine.Random.Range(-0.2f, 0.2f));
             anim_Plunger.Play("poke");
         }
 
@@ -29,7 +29,7 @@ namespace Assets.Game.Scripts.Object
             base.Broken();
             anim_Plunger.gameObject.SetActive(false);
             Instantiate(prefab_Explosion, myTransform.position, Quaternion.identity);
-            ELROREL.Core.gbb.GetSoundManager.PlayEffect(sound_Explosion);
+            GetSoundManager.PlayEffect(sound_Explosion);
             GameManager.Instance.cameraManager.Shake(2, 1);
         }
     }

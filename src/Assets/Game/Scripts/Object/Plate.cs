@@ -27,7 +27,7 @@ namespace Assets.Game.Scripts.Object
 
             // Every hit launches a new plate with force and torque drawn per axis between the min
             // and max vectors, applied as instant velocity change.
-            var _go = (GameObject)Instantiate (prefab_Plate, point.position, point.rotation);
+            var _go = Instantiate (prefab_Plate, point.position, point.rotation);
             var _plate = _go.GetComponent<SimulationPlate>();
 
             var _force = new Vector3(UnityEngine.Random.Range(minForce.x, maxForce.x), 

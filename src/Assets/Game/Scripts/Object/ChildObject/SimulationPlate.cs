@@ -29,7 +29,7 @@ namespace Assets.Game.Scripts.Object.ChildObject
             if (col.collider.CompareTag("Ground") || col.collider.CompareTag("Player"))
             {
                 Instantiate(prefab_Broken, myRigidbody.position, Quaternion.identity);
-                ELROREL.Core.gbb.GetSoundManager.PlayEffect(sound_Broken, 1f, 1f + UnityEngine.Random.Range(-0.2f, 0.2f));
+                GetSoundManager.PlayEffect(sound_Broken, 1f, 1f + UnityEngine.Random.Range(-0.2f, 0.2f));
                 Destroy(myGameObject);
             }
         }
