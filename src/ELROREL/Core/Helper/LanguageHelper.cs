@@ -89,9 +89,9 @@ namespace ELROREL.Core.Helper
 
         public string GetString(string key)
         {
-            // Requires LocalDataHelper.ReadData to have run first. Language 0 or 1 returns the key
-            // itself; only 2 and above use the table.
-            if (LocalDataHelper.Instance.data.language <= 1)
+            // Requires LocalDataHelper.ReadData to have run first. Unset or English returns the key
+            // itself; only Chinese uses the table.
+            if (LocalDataHelper.Instance.data.language <= LanguageType.English)
             {
                 return key;
             }

@@ -126,11 +126,11 @@ namespace ELROREL.Core.Helper
                 }
             }
 
-            // 0 means no language chosen yet. Chinese system languages map to 2 and all others to
-            // 1. A saved non-zero choice is kept.
+            // 0 means no language chosen yet. Chinese system languages map to Chinese and all others
+            // to English. A saved non-zero choice is kept.
             if (this._data.language == 0)
             {
-                this._data.language = Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional ? 2 : 1;
+                this._data.language = Application.systemLanguage == SystemLanguage.Chinese || Application.systemLanguage == SystemLanguage.ChineseSimplified || Application.systemLanguage == SystemLanguage.ChineseTraditional ? LanguageType.Chinese : LanguageType.English;
             }
 
 
