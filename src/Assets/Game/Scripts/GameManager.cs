@@ -46,7 +46,7 @@ namespace Assets.Game.Scripts
         public Gesture gesture = Gesture.Click;
 
         public Direction slideDirection = Direction.Up;
-        [RangeAttribute(0, 1f)]
+        [Range(0, 1f)]
         public float minSlideDistance = 0.2f;
 
         public GameObject prefab_Click;
@@ -168,7 +168,7 @@ namespace Assets.Game.Scripts
 
         private void initInit()
         {
-            Debug.Log("[GameManger]:Init");
+            Debug.Log("[GameManager]:Init");
             _flow = GameFlow.Init;
 
             // Input and timers stay frozen until the countdown finishes and initGame clears the

@@ -28,7 +28,7 @@ namespace Assets.Game.Scripts.Module
 
             AdsHelper.Instance.ShowBannerView();
 
-            createrShowRole();
+            createShowRole();
         }
 
         public override void Exit()
@@ -55,10 +55,10 @@ namespace Assets.Game.Scripts.Module
         }
 
 
-        private void createrShowRole()
+        private void createShowRole()
         {
-            var rolePerfab = GlobalRes.Instance.Roles[0].prefab;
-            var roleGameObject = GameObject.Instantiate(rolePerfab, Vector3.zero, Quaternion.Euler(new Vector3(0, 200, 0)));
+            var rolePrefab = GlobalRes.Instance.Roles[0].prefab;
+            var roleGameObject = GameObject.Instantiate(rolePrefab, Vector3.zero, Quaternion.Euler(new Vector3(0, 200, 0)));
             var roleObject = roleGameObject.GetComponent<RoleObject>();
 
 
